@@ -583,6 +583,10 @@ namespace SerialPortReader
 
         private void EnablePortOpening()
         {
+            // Picking a port and opening it are allowed only while no port is open.
+            bool enable = !portOpen;
+            lstPorts.Enabled = enable;
+            btnStartTowers.Enabled = enable;
         }
 
         private void EnablePortRefreshing()
@@ -660,11 +664,8 @@ namespace SerialPortReader
         {
             if (portOpen)
             {
-                port.Close();
                 try
                 {
-                    // Close is called a second time here, inside the try; only failures from this
-                    // call reach the dialog.
                     port.Close();
                     closeFlag = false;
                 }
