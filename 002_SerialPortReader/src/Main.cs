@@ -228,9 +228,10 @@ namespace SerialPortReader
         // Gets the target robot from the TextBox
         private int GetTargetRobot()
         {
-            // TryParse writes 0 on failure, so empty or invalid text targets robot 0, not -1.
-            int targetRobot = -1;
-            Int32.TryParse(txtRobot.Text, out targetRobot);
+            // Empty or invalid text gives -1, which RobotInIDRange turns away.
+            int targetRobot;
+            if (!Int32.TryParse(txtRobot.Text, out targetRobot))
+                targetRobot = -1;
 
             return targetRobot;
         }
@@ -517,7 +518,7 @@ namespace SerialPortReader
 
                     CommState = CS_TX;
 
-                    Log("RobotCommunications(): Done RX, CommState -> CS_RX");
+                    Log("RobotCommunications(): Done RX, CommState -> CS_TX");
 
                     return true;
                 }
