@@ -18,6 +18,7 @@ namespace SerialPortReader.Tests
     public class MainTests : IDisposable
     {
         private const byte DONE = 10; // SIG_DONE as the radio carries it, shifted up by one
+        private static readonly string PortName = Environment.GetEnvironmentVariable("SERIAL_PORT");
 
         private readonly Main form = new Main();
         private readonly SerialPort device = new SerialPort(Environment.GetEnvironmentVariable("SERIAL_DEVICE"));
@@ -48,7 +49,7 @@ namespace SerialPortReader.Tests
 
         private void OpenPort()
         {
-            Find<ListBox>("lstPorts").SelectedItem = Environment.GetEnvironmentVariable("SERIAL_PORT");
+            Find<ListBox>("lstPorts").SelectedItem = PortName;
             Click("btnOpen");
         }
 
@@ -76,7 +77,7 @@ namespace SerialPortReader.Tests
             Assert.False(Find<Button>("btnClose").Enabled);
             device.DiscardInBuffer();
             Assert.Throws<TimeoutException>(() => device.ReadByte());
-            Find<ListBox>("lstPorts").SelectedItem = Environment.GetEnvironmentVariable("SERIAL_PORT");
+            Find<ListBox>("lstPorts").SelectedItem = PortName;
             Assert.True(Find<Button>("btnOpen").Enabled);
         }
 
