@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using SerialPortReader;
+using SerialPortReader.Tests;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -72,28 +73,18 @@ namespace Trilateration.Tests
         }
 
         [Fact]
-        public void StartTowersWithNoPortPickedShowsTheErrorDialog()
+        public void StartTowersWithNoPortPickedOrNoBaudRateShowsTheErrorDialog()
         {
             using (Main form = new Main())
             {
                 form.Show();
-                string shown = null;
-                Timer closer = new Timer { Interval = 100 };
-                closer.Tick += (sender, e) =>
-                {
-                    Form dialog = Application.OpenForms[Application.OpenForms.Count - 1];
-                    if (dialog != form)
-                    {
-                        closer.Stop();
-                        shown = dialog.Text;
-                        dialog.Close();
-                    }
-                };
-                closer.Start();
+                Button start = Find<Button>(form, "btnStartTowers");
+                Assert.Equal("Error opening port", Dialog.TitleAfterClicking(start));
+                Assert.Null(PortOf(form));
 
-                Find<Button>(form, "btnStartTowers").PerformClick();
-                closer.Dispose();
-                Assert.Equal("Error opening port", shown);
+                Find<ListBox>(form, "lstPorts").SelectedItem = PortName;
+                Find<TextBox>(form, "txtBaudRate").Text = "";
+                Assert.Equal("Error opening port", Dialog.TitleAfterClicking(start));
                 Assert.Null(PortOf(form));
             }
         }

@@ -616,13 +616,12 @@ namespace SerialPortReader
         {
             // Get the selected item from the list
             string portName = (string)lstPorts.SelectedItem;
-            // int.Parse runs before the try block, so a blank or non-numeric baud rate throws here
-            // rather than reaching the error dialog below.
-            int baudRate = int.Parse(txtBaudRate.Text);
 
             // Create a new serial port connection
             try
             {
+                // A blank or non-numeric baud rate throws here and reaches the error dialog below.
+                int baudRate = int.Parse(txtBaudRate.Text);
                 // With nothing selected portName is null and the SerialPort constructor throws,
                 // which lands in the catch and refreshes the list.
                 port = new SerialPort(portName, baudRate);
