@@ -141,11 +141,11 @@ namespace SerialPortReader
         private void OpenPort()
         {
             String portName = (String)lstPorts.SelectedItem;
-            // Int32.Parse throws on non-numeric text. It sits outside the try block below.
-            int baudRate = Int32.Parse(txtBaudRate.Text);
 
             try
             {
+                // Int32.Parse throws on non-numeric text, which the catch below reports.
+                int baudRate = Int32.Parse(txtBaudRate.Text);
                 Port = new SerialPort(portName, baudRate);
 
                 if (Port != null)

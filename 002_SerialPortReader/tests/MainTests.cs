@@ -82,6 +82,15 @@ namespace SerialPortReader.Tests
         }
 
         [Fact]
+        public void OpenWithNoBaudRateShowsTheErrorDialog()
+        {
+            Find<ListBox>("lstPorts").SelectedItem = PortName;
+            Find<TextBox>("txtBaudRate").Text = "";
+            Assert.Equal("Error opening port", Dialog.TitleAfterClicking(Find<Button>("btnOpen")));
+            Assert.True(Find<Button>("btnRefresh").Enabled);
+        }
+
+        [Fact]
         public void HaltAndResumeReachTheRobotNamed()
         {
             OpenPort();
