@@ -457,13 +457,15 @@ namespace SerialPortReader
                     // queue messages about any robots the robot knows the position of which we don't (none, in this case)
                     for (i = 0; i < ROBOT_COUNT; i++)
                     {
-                        if (!PositionAwareness[robot, i] && i != robot)
+                        // Each record takes three queue slots, and QueueSignal does not check
+                        // capacity, so a record is queued only while it leaves a slot for
+                        // SIG_DONE. A record that does not fit stays unknown to the robot and is
+                        // relayed in a later round.
+                        if (!PositionAwareness[robot, i] && i != robot && messagePtrs[robot] < (SERIAL_BUFFER_SIZE - 3))
                         {
                             // The header byte puts the position's owner in the high nibble and
                             // SIG_POSITIONS in the low nibble. For example, robot 2 gives (2 << 4)
-                            // | 8 = 0x28. Each record takes three queue slots, and QueueSignal
-                            // does not check capacity, so the queue must have room for them and
-                            // for SIG_DONE.
+                            // | 8 = 0x28.
                             QueueSignal((byte)((i << 4) | SIG_POSITIONS), robot);
                             QueueSignal(RobotPositions[i, 0], robot);
                             QueueSignal(RobotPositions[i, 1], robot);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO.Ports;
+using System.Threading;
 using System.Windows.Forms;
 using SerialPortReader;
 using Xunit;
@@ -88,6 +89,32 @@ namespace SerialPortReader.Tests
             Find<TextBox>("txtBaudRate").Text = "";
             Assert.Equal("Error opening port", Dialog.TitleAfterClicking(Find<Button>("btnOpen")));
             Assert.True(Find<Button>("btnRefresh").Enabled);
+        }
+
+        [Fact]
+        public void PositionThatDoesNotFitTheQueueIsRelayedNextRound()
+        {
+            Find<CheckBox>("chkUpdateLog").Checked = false;
+            OpenPort();
+            Burst(0);
+            Find<TextBox>("txtRobot").Text = "1";
+            for (int i = 0; i < 31; i++)
+                Click("btnHalt");
+            device.Write(new byte[] { 0x08, 3, 5, 0x09 }, 0, 4);
+            byte[] halts = new byte[32];
+            for (int i = 0; i < 31; i++)
+                halts[i] = 5;
+            halts[31] = DONE;
+            // Waits for the channel change and the burst before reading it, since a read that
+            // waits on a spinning coordinator is not given up after its timeout under Mono.
+            Stopwatch wait = Stopwatch.StartNew();
+            while (device.BytesToRead < 2 + halts.Length && wait.ElapsedMilliseconds < 3000)
+                Thread.Sleep(10);
+            Assert.Equal(2 + halts.Length, device.BytesToRead);
+            Assert.Equal(halts, Burst(1));
+            Assert.Equal(new byte[] { 0x09, 4, 6, DONE }, Burst(2));
+            Assert.Equal(new[] { DONE }, Burst(0));
+            Assert.Equal(new byte[] { 0x09, 4, 6, DONE }, Burst(1));
         }
 
         [Fact]
