@@ -94,6 +94,7 @@ namespace SerialPortReader.Tests
         [Fact]
         public void PositionThatDoesNotFitTheQueueIsRelayedNextRound()
         {
+            // With the log off, a coordinator that fails on every pass does not fill the memory.
             Find<CheckBox>("chkUpdateLog").Checked = false;
             OpenPort();
             Burst(0);
