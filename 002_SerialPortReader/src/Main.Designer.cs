@@ -38,17 +38,17 @@ namespace SerialPortReader
             this.grpCoordination = new System.Windows.Forms.GroupBox();
             this.txtLog = new System.Windows.Forms.TextBox();
             this.label1 = new System.Windows.Forms.Label();
-            this.button1 = new System.Windows.Forms.Button();
+            this.btnSetDestination = new System.Windows.Forms.Button();
             this.btnResumeAll = new System.Windows.Forms.Button();
             this.btnHaltAll = new System.Windows.Forms.Button();
             this.btnResume = new System.Windows.Forms.Button();
             this.btnHalt = new System.Windows.Forms.Button();
-            this.btnSend = new System.Windows.Forms.Button();
+            this.btnSetPosition = new System.Windows.Forms.Button();
             this.txtPosition = new System.Windows.Forms.TextBox();
             this.label14 = new System.Windows.Forms.Label();
             this.txtRobot = new System.Windows.Forms.TextBox();
             this.label13 = new System.Windows.Forms.Label();
-            this.lblPositions = new System.Windows.Forms.Label();
+            this.lblLog = new System.Windows.Forms.Label();
             this.tmrLogUpdater = new System.Windows.Forms.Timer(this.components);
             this.chkUpdateLog = new System.Windows.Forms.CheckBox();
             this.grpPorts.SuspendLayout();
@@ -165,17 +165,17 @@ namespace SerialPortReader
             // 
             this.grpCoordination.Controls.Add(this.txtLog);
             this.grpCoordination.Controls.Add(this.label1);
-            this.grpCoordination.Controls.Add(this.button1);
+            this.grpCoordination.Controls.Add(this.btnSetDestination);
             this.grpCoordination.Controls.Add(this.btnResumeAll);
             this.grpCoordination.Controls.Add(this.btnHaltAll);
             this.grpCoordination.Controls.Add(this.btnResume);
             this.grpCoordination.Controls.Add(this.btnHalt);
-            this.grpCoordination.Controls.Add(this.btnSend);
+            this.grpCoordination.Controls.Add(this.btnSetPosition);
             this.grpCoordination.Controls.Add(this.txtPosition);
             this.grpCoordination.Controls.Add(this.label14);
             this.grpCoordination.Controls.Add(this.txtRobot);
             this.grpCoordination.Controls.Add(this.label13);
-            this.grpCoordination.Controls.Add(this.lblPositions);
+            this.grpCoordination.Controls.Add(this.lblLog);
             this.grpCoordination.Location = new System.Drawing.Point(12, 248);
             this.grpCoordination.Name = "grpCoordination";
             this.grpCoordination.Size = new System.Drawing.Size(665, 246);
@@ -206,15 +206,15 @@ namespace SerialPortReader
             this.label1.Text = "Setting the position assumes no change in orientation. The robot initially expect" +
                 "s to be facing North.";
             // 
-            // button1
+            // btnSetDestination
             // 
-            this.button1.Location = new System.Drawing.Point(488, 63);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(112, 23);
-            this.button1.TabIndex = 6;
-            this.button1.Text = "Set destination";
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new System.EventHandler(this.button1_Click);
+            this.btnSetDestination.Location = new System.Drawing.Point(488, 63);
+            this.btnSetDestination.Name = "btnSetDestination";
+            this.btnSetDestination.Size = new System.Drawing.Size(112, 23);
+            this.btnSetDestination.TabIndex = 6;
+            this.btnSetDestination.Text = "Set destination";
+            this.btnSetDestination.UseVisualStyleBackColor = true;
+            this.btnSetDestination.Click += new System.EventHandler(this.btnSetDestination_Click);
             // 
             // btnResumeAll
             // 
@@ -256,15 +256,15 @@ namespace SerialPortReader
             this.btnHalt.UseVisualStyleBackColor = true;
             this.btnHalt.Click += new System.EventHandler(this.btnHalt_Click);
             // 
-            // btnSend
+            // btnSetPosition
             // 
-            this.btnSend.Location = new System.Drawing.Point(488, 92);
-            this.btnSend.Name = "btnSend";
-            this.btnSend.Size = new System.Drawing.Size(112, 23);
-            this.btnSend.TabIndex = 7;
-            this.btnSend.Text = "Set position";
-            this.btnSend.UseVisualStyleBackColor = true;
-            this.btnSend.Click += new System.EventHandler(this.btnSend_Click);
+            this.btnSetPosition.Location = new System.Drawing.Point(488, 92);
+            this.btnSetPosition.Name = "btnSetPosition";
+            this.btnSetPosition.Size = new System.Drawing.Size(112, 23);
+            this.btnSetPosition.TabIndex = 7;
+            this.btnSetPosition.Text = "Set position";
+            this.btnSetPosition.UseVisualStyleBackColor = true;
+            this.btnSetPosition.Click += new System.EventHandler(this.btnSetPosition_Click);
             // 
             // txtPosition
             // 
@@ -299,20 +299,20 @@ namespace SerialPortReader
             this.label13.TabIndex = 2;
             this.label13.Text = "Robot #";
             // 
-            // lblPositions
+            // lblLog
             // 
-            this.lblPositions.AutoSize = true;
-            this.lblPositions.Location = new System.Drawing.Point(6, 31);
-            this.lblPositions.Name = "lblPositions";
-            this.lblPositions.Size = new System.Drawing.Size(61, 13);
-            this.lblPositions.TabIndex = 0;
-            this.lblPositions.Text = "Activity log:";
+            this.lblLog.AutoSize = true;
+            this.lblLog.Location = new System.Drawing.Point(6, 31);
+            this.lblLog.Name = "lblLog";
+            this.lblLog.Size = new System.Drawing.Size(61, 13);
+            this.lblLog.TabIndex = 0;
+            this.lblLog.Text = "Activity log:";
             // 
             // tmrLogUpdater
             // 
             this.tmrLogUpdater.Enabled = true;
             this.tmrLogUpdater.Interval = 1;
-            this.tmrLogUpdater.Tick += new System.EventHandler(this.timer1_Tick);
+            this.tmrLogUpdater.Tick += new System.EventHandler(this.tmrLogUpdater_Tick);
             // 
             // chkUpdateLog
             // 
@@ -358,7 +358,7 @@ namespace SerialPortReader
         private System.Windows.Forms.ListBox lstPorts;
         private System.Windows.Forms.Label lblPorts;
         private System.Windows.Forms.GroupBox grpCoordination;
-        private System.Windows.Forms.Label lblPositions;
+        private System.Windows.Forms.Label lblLog;
         private System.Windows.Forms.Label label13;
         private System.Windows.Forms.TextBox txtPosition;
         private System.Windows.Forms.Label label14;
@@ -367,10 +367,10 @@ namespace SerialPortReader
         private System.Windows.Forms.Button btnResumeAll;
         private System.Windows.Forms.Button btnResume;
         private System.Windows.Forms.Button btnHalt;
-        private System.Windows.Forms.Button btnSend;
+        private System.Windows.Forms.Button btnSetPosition;
         private System.Windows.Forms.Label lblSelectPort;
         private System.Windows.Forms.Label lblPortOpen;
-        private System.Windows.Forms.Button button1;
+        private System.Windows.Forms.Button btnSetDestination;
         private System.Windows.Forms.Label label1;
         private System.Windows.Forms.TextBox txtLog;
         private System.Windows.Forms.Timer tmrLogUpdater;

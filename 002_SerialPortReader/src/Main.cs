@@ -708,17 +708,17 @@ namespace SerialPortReader
             ResumeAllButton();
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void btnSetDestination_Click(object sender, EventArgs e)
         {
             SetDestinationButton();
         }
 
-        private void btnSend_Click(object sender, EventArgs e)
+        private void btnSetPosition_Click(object sender, EventArgs e)
         {
             SetPositionButton();
         }
 
-        private void timer1_Tick(object sender, EventArgs e)
+        private void tmrLogUpdater_Tick(object sender, EventArgs e)
         {
             lock (tmrLogUpdater)
             {

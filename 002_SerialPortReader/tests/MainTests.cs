@@ -151,8 +151,8 @@ namespace SerialPortReader.Tests
             Burst(0);
             Find<TextBox>("txtRobot").Text = "1";
             Find<TextBox>("txtPosition").Text = "3, 5";
-            Click("btnSend");
-            Click("button1");
+            Click("btnSetPosition");
+            Click("btnSetDestination");
             Assert.Equal(new byte[] { 7, 0x36, 8, 0x36, DONE }, Burst(1));
         }
 
