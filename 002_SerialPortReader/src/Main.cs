@@ -174,7 +174,7 @@ namespace SerialPortReader
                     MessageBox.Show("Failed to open port " + portName, "Failure", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
-            catch (Exception ex1)
+            catch (Exception)
             {
                 MessageBox.Show("Port could not be opened. Refreshing.", "Error opening port", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 Port = null;
@@ -195,7 +195,7 @@ namespace SerialPortReader
                     {
                         Port.Close();
                     }
-                    catch (Exception exClose)
+                    catch (Exception)
                     {
                         MessageBox.Show("Port could not be closed. Refreshing.", "Error closing port", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         Port = null;
@@ -208,7 +208,7 @@ namespace SerialPortReader
             }
         }
 
-        #endregion Serial comms
+        #endregion Serial port handling
 
         #region Serial processing
 
@@ -450,12 +450,11 @@ namespace SerialPortReader
             // immediately.
             if (CommState == CS_TX)
             {
-                int i;
                 lock (this)
                 {
                     // queue messages about any robots we know the position of that the robot doesn't
                     // queue messages about any robots the robot knows the position of which we don't (none, in this case)
-                    for (i = 0; i < ROBOT_COUNT; i++)
+                    for (int i = 0; i < ROBOT_COUNT; i++)
                     {
                         // Each record takes three queue slots, and QueueSignal does not check
                         // capacity, so a record is queued only while it leaves a slot for
@@ -508,11 +507,10 @@ namespace SerialPortReader
                         ProcessNextPositionByte(ReadAndLogNextByte());
                         result = ReadAndLogNextByte(); // don't get ahead of ourselves...
 
-                        int i;
                         // Marking every row, including this robot's own row, makes the next TX
                         // phase to each other robot relay the new position. The TX loop skips i ==
                         // robot, so the own-row entry is never sent.
-                        for (i = 0; i < ROBOT_COUNT; i++)
+                        for (int i = 0; i < ROBOT_COUNT; i++)
                             PositionAwareness[i, robot] = false; // other robots no longer know this robot's position
                     }
 
@@ -524,7 +522,7 @@ namespace SerialPortReader
 
                     return true;
                 }
-                catch (System.TimeoutException timeout)
+                catch (TimeoutException)
                 {
                     Log("No response from robot " + robot + "...trying again");
 
@@ -586,7 +584,7 @@ namespace SerialPortReader
             lock (Port)
             {
                 // Increment all message bytes to avoid sending 0x00
-                // No messages is 0x00, so this incrememnt is not an issue
+                // No messages is 0x00, so this increment is not an issue
                 // Just make sure you use 0xff instead of 0x00 in the commander
                 for (int i = 0; i < bytes.Length; i++)
                 {
@@ -600,7 +598,7 @@ namespace SerialPortReader
                 {
                     Port.Write(bytes, 0, bytes.Length);
                 }
-                catch (TimeoutException ex1)
+                catch (TimeoutException)
                 {
                     Log("WixelTransmit(): Write timed out");
 
