@@ -171,7 +171,7 @@ namespace SerialPortReader
             this.btnShutDown.TabIndex = 19;
             this.btnShutDown.Text = "Shut down";
             this.btnShutDown.UseVisualStyleBackColor = true;
-            this.btnShutDown.Click += new System.EventHandler(this.btnClose_Click);
+            this.btnShutDown.Click += new System.EventHandler(this.btnShutDown_Click);
             // 
             // btnStartTowers
             // 
@@ -181,7 +181,7 @@ namespace SerialPortReader
             this.btnStartTowers.TabIndex = 18;
             this.btnStartTowers.Text = "Start towers";
             this.btnStartTowers.UseVisualStyleBackColor = true;
-            this.btnStartTowers.Click += new System.EventHandler(this.btnOpen_Click);
+            this.btnStartTowers.Click += new System.EventHandler(this.btnStartTowers_Click);
             // 
             // label2
             // 
@@ -694,7 +694,7 @@ namespace SerialPortReader
             RefreshPortList();
         }
 
-        private void btnOpen_Click(object sender, EventArgs e)
+        private void btnStartTowers_Click(object sender, EventArgs e)
         {
             OpenPort();
         }
@@ -704,7 +704,7 @@ namespace SerialPortReader
             EnableButtons();
         }
 
-        private void btnClose_Click(object sender, EventArgs e)
+        private void btnShutDown_Click(object sender, EventArgs e)
         {
             closeFlag = true;
             ClosePort();
